@@ -71,8 +71,7 @@ public class AdsTestManager : MonoBehaviour
 
 	public void PurchaseProduct(string InAppID)
 	{
-		// Each call adds another subscription and nothing removes it, so after three purchases one
-		// completion logs three times.
+		// The handler is added once per purchase and removed again in the callback.
 		AdsManager.Instance.OnItemPurchased += new AdsManager.OnInappItemPurchase (Instance_OnItemPurchased);
 
 		AdsManager.Instance.PurchaseProduct (InAppID);
@@ -81,6 +80,7 @@ public class AdsTestManager : MonoBehaviour
 	void Instance_OnItemPurchased (bool _result, string _productID)
 	{
 		Debug.Log ("Purchaed " + _productID);
+		AdsManager.Instance.OnItemPurchased -= Instance_OnItemPurchased;
 	}
 
 	public void GetLocalizedPrice(string InAppID)

@@ -140,6 +140,11 @@ public class WorldSelection : MonoBehaviour
 		AdsManager.Instance.OnRewardedVideoCallBack -= AdsManager_Instance_OnRewardedVideoCallBack;
 	}
 
+	void DisableEffect ()
+	{
+		noVideoEffect.SetActive (false);
+	}
+
 	public void UnlockForOneDay(int index)
 	{
 		DateTime time = System.DateTime.Now;

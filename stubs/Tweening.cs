@@ -1,0 +1,2 @@
+// Stand-in for DG.Tweening: WorldSelection.cs names the namespace and uses nothing of it.
+namespace DG.Tweening { }
