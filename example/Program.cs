@@ -25,14 +25,16 @@ public static class Program
 		string[] words = line.Split (' ', StringSplitOptions.RemoveEmptyEntries);
 		string[] click = words.FirstOrDefault ("").Split ('.');
 		try {
-			if (line.Trim () == "show")
+			if (line.Trim () == "show") {
 				Engine.Show ();
+				Console.WriteLine ("Level " + Globals.level + ", xp " + Globals.xp + " of " + Globals.xpRequiredForNextLevel);
+			}
 			else if (words.Length == 2 && words[0] == "wait")
 				Engine.Run (float.Parse (words[1]));
 			else if (click.Length == 2) {
 				// As a button's OnClick, the argument converted to the parameter.
-				Component component = Engine.objects.SelectMany (o => o.components).First (c => c.GetType ().Name == click[0]);
-				var method = component.GetType ().GetMethod (click[1]);
+				Component component = Engine.objects.SelectMany (o => o.components).FirstOrDefault (c => c.GetType ().Name == click[0]);
+				var method = component?.GetType ().GetMethod (click[1]) ?? throw new MissingMethodException (click[0], click[1]);
 				method.Invoke (component, method.GetParameters ().Select ((p, i) => Convert.ChangeType (words[i + 1], p.ParameterType)).ToArray ());
 			} else if (words.Length > 0)
 				Console.WriteLine ("Commands: Type.Method [argument], wait SECONDS, show");

@@ -200,7 +200,7 @@ namespace UnityEngine
 		public static void Show ()
 		{
 			foreach (GameObject o in objects)
-				Console.WriteLine (o.name + (o.activeSelf ? ":" : " (inactive):") + string.Concat (o.components.Select (c => "; " + c.GetType ().Name
+				Console.WriteLine (o.name + (o.activeSelf ? ": " : " (inactive): ") + string.Join ("; ", o.components.Select (c => c.GetType ().Name
 					+ string.Concat (c.GetType ().GetFields ().Where (f => f.FieldType.IsValueType || f.FieldType == typeof (string) && f.Name != "name")
 					.Select (f => " " + f.Name + "=" + f.GetValue (c))))));
 		}
