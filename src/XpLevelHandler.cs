@@ -11,9 +11,10 @@ public class XpLevelHandler : MonoBehaviour
 		if (!Instance) 
 		{
 			Instance = this;
+			DontDestroyOnLoad (this);
 		}
 		else
-			DontDestroyOnLoad (this);
+			Destroy (gameObject);
 		
 
 		//set in playerPrefs if not present

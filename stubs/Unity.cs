@@ -17,6 +17,8 @@ namespace UnityEngine
 		public override string ToString () => name;
 
 		public static void DontDestroyOnLoad (Object target) => Engine.kept.Add (target as GameObject ?? ((Component) target).gameObject);
+
+		public static void Destroy (GameObject target) => Engine.objects.Remove (target);
 	}
 
 	public class GameObject : Object

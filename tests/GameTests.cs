@@ -167,6 +167,8 @@ public class GameTests
 		Assert.Equal (3, Globals.level);
 		Assert.Equal (0, Globals.xp);
 		Assert.Equal (Globals.requiredXP[3], Globals.xpRequiredForNextLevel);
+		Menu ();
+		Assert.Same (XpLevelHandler.Instance, Assert.Single (Engine.objects.SelectMany (o => o.components).OfType<XpLevelHandler> ()));
 	}
 
 	[Theory]
