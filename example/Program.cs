@@ -57,7 +57,7 @@ public static class Program
 
 	public static void BuildSplash ()
 	{
-		AnimationHnadler handler = Add<AnimationHnadler> ("Splash");
+		AnimationHandler handler = Add<AnimationHandler> ("Splash");
 		handler.gameObject.AddComponent<AudioSource> ();
 		handler.sceneName = "MainMenu";
 		handler.cork = Make ("Cork");

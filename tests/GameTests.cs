@@ -37,7 +37,7 @@ public class GameTests
 	[Fact]
 	public void SplashPopsCorkThenTitleThenParticlesThenLoadsMenu ()
 	{
-		AnimationHnadler splash = Get<AnimationHnadler> ();
+		AnimationHandler splash = Get<AnimationHandler> ();
 		Run ("wait 2");
 		Assert.True (splash.cork.GetComponent<Animator> ().enabled);
 		Assert.False (splash.bottle.GetComponent<Animation> ().enabled);

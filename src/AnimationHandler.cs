@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class AnimationHnadler : MonoBehaviour
+public class AnimationHandler : MonoBehaviour
 {
 
 	public string sceneName;
