@@ -38,7 +38,7 @@ public class AdsManager : MonoBehaviour
 	/// <summary>
 	/// Shows a ready interstitial and asks for the next one; while one is loading, nothing more is asked.
 	/// </summary>
-	public void ShowAdmobInterstetials (ref bool loading)
+	public void ShowAdmobInterstitials (ref bool loading)
 	{
 		if (AdNetwork.IsReady ("interstitial")) {
 			AdNetwork.Show ("interstitial");
@@ -52,47 +52,47 @@ public class AdsManager : MonoBehaviour
 
 	public void OnLoading ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnGamePause ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnGameFail ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnGameComplete ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnMoreGames ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnExitScreen ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnReplayButton ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnHomeButton ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public void OnSettingsScreen ()
 	{
-		ShowAdmobInterstetials (ref onLoadingInterstitial);
+		ShowAdmobInterstitials (ref onLoadingInterstitial);
 	}
 
 	public bool HasRewardedVideo ()

@@ -15,7 +15,7 @@ public class AdsTestManager : MonoBehaviour
 	{
 		// The flag is passed by ref, so AdsManager can change onLoadingInterstitial on the shared
 		// instance itself.
-		AdsManager.Instance.ShowAdmobInterstetials(ref AdsManager.Instance.onLoadingInterstitial);
+		AdsManager.Instance.ShowAdmobInterstitials(ref AdsManager.Instance.onLoadingInterstitial);
 	}
 
 	public void ShowAdmobRewardBasedVideo()
