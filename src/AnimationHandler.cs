@@ -13,7 +13,7 @@ public class AnimationHandler : MonoBehaviour
 	public GameObject bottle;
 	public GameObject particles;
 
-	Vector3 temp = new Vector3(0,0,0);
+	Vector3 uprightAngles = new Vector3(0,0,0);
 
 	/// <summary>
 	/// Timeline: the cork pops at 2 s, the title at 3.5 s and particles at 5.5 s. The scene loads
@@ -32,7 +32,7 @@ public class AnimationHandler : MonoBehaviour
 		// The bottle's animation is stopped and its rotation reset so the cork pops from an
 		// upright bottle.
 		bottle.GetComponent<Animation> ().enabled = false;
-		bottle.transform.eulerAngles = temp;
+		bottle.transform.eulerAngles = uprightAngles;
 		Invoke ("AnimateTitle", 1.5f);
 	}
 
