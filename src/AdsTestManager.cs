@@ -1,4 +1,6 @@
-using System;using UnityEngine;using UnityEngine.UI;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Each public method is a parameterless or single-string hook for a UI button and forwards one
@@ -72,7 +74,7 @@ public class AdsTestManager : MonoBehaviour
 	public void PurchaseProduct(string InAppID)
 	{
 		// The handler is added once per purchase and removed again in the callback.
-		AdsManager.Instance.OnItemPurchased += new AdsManager.OnInappItemPurchase (Instance_OnItemPurchased);
+		AdsManager.Instance.OnItemPurchased += Instance_OnItemPurchased;
 
 		AdsManager.Instance.PurchaseProduct (InAppID);
 	}

@@ -147,7 +147,7 @@ public class WorldSelection : MonoBehaviour
 
 	public void UnlockForOneDay(int index)
 	{
-		DateTime time = System.DateTime.Now;
+		DateTime time = DateTime.Now;
 		// Saved with DateTime.ToString and read back with Convert.ToDateTime, both in the current
 		// culture.
 		PlayerPrefs.SetString ("UnlockingTime", time.ToString ());
